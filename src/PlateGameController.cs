@@ -1,0 +1,61 @@
+using System;
+using DG.Tweening;
+using DG.Tweening.Core;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class PlateGameController : MonoBehaviour
+{
+    public TextMesh IdTextMesh;
+    public TextMesh AgeTextMesh;
+    public GameObject Check;
+
+    private AudioClip _open;
+    private AudioClip _mark;
+
+    public void Init()
+    {
+        Check.SetActive(false);
+        if(ReceptionSceneController.Infos != null)
+        {
+            IdTextMesh.text = ReceptionSceneController.Infos[ReceptionSceneController.InfosIndex].Id;
+            AgeTextMesh.text = ReceptionSceneController.Infos[ReceptionSceneController.InfosIndex].Age;
+        }
+        
+        _open = Resources.Load<AudioClip>("Sounds/ResultOpen");
+        _mark = Resources.Load<AudioClip>("Sounds/ResultCheckmark");
+    }
+
+    public void Open()
+    {
+        Sound.PlayClip(_open);
+        gameObject.transform.DOMove(new Vector3(0, 0, -3), 1);
+    }
+
+    public void OnMouseUpAsButton()
+    {
+        Sound.PlayClip(_mark);
+        OnCheck();
+    }
+
+    public void OnCheck()
+    {
+        Check.SetActive(true);
+        float duration = 0.5f;
+        Check.transform.DOScale(Vector3.one, duration).SetEase(Ease.InOutBounce).OnComplete(Action2);
+    }
+
+    private void Action2()
+    {
+        GameController.instance.Shtorka.color = new Color(0, 0, 0, 0);
+        GameController.instance.Shtorka.gameObject.SetActive(true);
+
+        float duration = 1f;
+        GameController.instance.Shtorka.DOColor(new Color(0, 0, 0, 1), duration).SetEase(Ease.Linear).OnComplete(Action);
+    }
+
+    private void Action()
+    {
+        SceneManager.LoadScene("1_Reception");
+    }
+}
