@@ -193,7 +193,7 @@ public class BorderAnimateController : MonoBehaviour
         if (_animatingButtons > 0)
         {
             _animatingButtons--;
-            if (_animatingButtons == 0)
+            if (_animatingButtons == 0 && GameController.instance != null)
             {
                 GameController.instance.Blocker.SetActive(false);
             }
