@@ -14,7 +14,8 @@ public static class Player
         Engine.LoadScene(scene);
     }
 
-    /// <summary>Starts SCENE, runs the commands and returns all that was printed.</summary>
+    /// <summary>Starts SCENE (or goes on in the current one when it is null), runs the commands and
+    /// returns all that was printed.</summary>
     public static string Play(string scene, params string[] commands)
     {
         var output = new StringWriter();
@@ -22,7 +23,7 @@ public static class Player
         Engine.Out = output;
         try
         {
-            Start(scene);
+            if (scene != null) Start(scene);
             foreach (var command in commands) Run(command);
         }
         finally { Engine.Out = previous; }
@@ -97,7 +98,7 @@ public static class Player
 
     static string Describe(GameObject g)
     {
-        var text = $"{g.name} active={g.activeInHierarchy} position={g.transform.position} scale={g.transform.localScale}";
+        var text = $"{g.name} active={g.activeInHierarchy} position={g.transform.position} rotation={g.transform.eulerAngles} scale={g.transform.localScale}";
         var sprite = g.GetComponent<SpriteRenderer>();
         if (sprite != null) text += $" sprite={(sprite.sprite ? sprite.sprite.name : "none")} color={sprite.color}" + (sprite.enabled ? "" : " hidden");
         var mesh = g.GetComponent<TextMesh>();
@@ -106,6 +107,8 @@ public static class Player
         if (animator != null) text += $" state={animator.state}";
         var animation = g.GetComponent<Animation>();
         if (animation != null) text += $" playing={animation.playing ?? "none"}";
+        var particles = g.GetComponent<ParticleSystem>();
+        if (particles != null) text += $" emitting={particles.emitting}";
         var collider = g.GetComponent<Collider2D>();
         if (collider != null) text += $" collider={collider.enabled}";
         return text;
