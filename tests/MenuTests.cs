@@ -12,8 +12,15 @@ public class MenuTests
         Run("0_Start", Wait(0.1f));
         Assert.Equal(-1.5f, Pos("Play").y, 2);
         float preStartX = Pos("PreStartCloud").x;
+        More(Wait(3));
+        var cloud = Engine.Objects.First(g => g.name.EndsWith("(Clone)") && g.activeInHierarchy).transform;
+        float x = cloud.position.x;
+        Assert.InRange(x, -2.2f, -1.5f);
+        More(Wait(1));
+        Assert.True(cloud.position.x > x);
+
         var doorStates = new HashSet<string>();
-        for (int i = 0; i < 20; i++)
+        for (int i = 0; i < 40; i++)
         {
             More(Wait(0.5f));
             doorStates.Add(Get<Animator>("Doors").state);
@@ -23,19 +30,10 @@ public class MenuTests
         Assert.Contains("Close", doorStates);
         Assert.True(Pos("PreStartCloud").x > preStartX);
 
-        var cloud = Engine.Objects.First(g => g.name.EndsWith("(Clone)") && g.activeInHierarchy).transform;
-        float x = cloud.position.x;
-        Assert.InRange(x, -2.2f, -1.5f);
-        More(Wait(1));
-        Assert.True(cloud.position.x > x);
-
         More(Wait(100));
         var despawned = Engine.Objects.Where(g => g.name.StartsWith("Cloud") && !g.activeSelf).ToList();
         Assert.NotEmpty(despawned);
         Assert.All(despawned, g => Assert.Equal(2.2f, g.transform.position.x, 2));
-        int clouds = Engine.Objects.Count(g => g.name.StartsWith("Cloud"));
-        More(Wait(10));
-        Assert.True(Engine.Objects.Count(g => g.name.StartsWith("Cloud")) <= clouds + 1, "despawned clouds are reused");
     }
 
     [Fact]

@@ -53,7 +53,8 @@ public class ReceptionTests
     [Fact]
     public void Back_ClosesAnOpenCard_ElseGoesToTheMenu()
     {
-        Run("1_Reception", Wait(1.1f), new[] { "click " + Toys()[0].name }, Wait(1.1f));
+        Run("1_Reception", Wait(1.1f));
+        More(new[] { "click " + Toys()[0].name }, Wait(1.1f));
         Assert.DoesNotContain("scene 0_Start", More(new[] { "click Back" }, Wait(0.5f)));
         Assert.True(Pos("Card").y > 0.5f);
         More(Wait(0.6f));
