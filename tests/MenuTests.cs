@@ -30,10 +30,11 @@ public class MenuTests
         Assert.Contains("Close", doorStates);
         Assert.True(Pos("PreStartCloud").x > preStartX);
 
-        More(Wait(100));
-        var despawned = Engine.Objects.Where(g => g.name.StartsWith("Cloud") && !g.activeSelf).ToList();
-        Assert.NotEmpty(despawned);
-        Assert.All(despawned, g => Assert.Equal(2.2f, g.transform.position.x, 2));
+        for (int i = 0; i < 240 && cloud.gameObject.activeSelf; i++) More(Wait(0.5f));
+        Assert.False(cloud.gameObject.activeSelf);
+        Assert.Equal(2.2f, cloud.position.x, 2);
+        for (int i = 0; i < 240 && !cloud.gameObject.activeSelf; i++) More(Wait(0.5f));
+        Assert.True(cloud.position.x < -2, "the pool spawns the same cloud again at the left point");
     }
 
     [Fact]
