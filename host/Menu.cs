@@ -45,6 +45,7 @@ public static partial class Scenes
     static void AddMenuButton(GameObject anchor, string name, float x, MenuButton kind)
     {
         var button = SlidingElement(name, x, -0.2f, anchor, new Vector3(0, 0.6f, 0), 0.1f).gameObject.AddComponent<C_Button>();
+        button.gameObject.AddComponent<Sound>().Click = Clip("Click");
         Set(button, "me_button", kind);
         Set(button, "mh_trans", button.transform);
         Set(button, "mac_clickScale", new AnimationCurve(new Keyframe(0, 1), new Keyframe(0.5f, 0.7f), new Keyframe(1, 1)));

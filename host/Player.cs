@@ -56,7 +56,7 @@ public static class Player
                 Engine.Frame();
                 break;
             case "list":
-                foreach (var g in Engine.Objects.Where(g => g.activeInHierarchy && g.GetComponent<Collider2D>() is Collider2D c && c.enabled))
+                foreach (var g in Engine.Objects.Where(g => g.activeInHierarchy && (g.GetComponent<Collider2D>() is Collider2D c && c.enabled || g.GetComponent<Collider>() is Collider b && b.enabled)))
                     Debug.Log(g.name + " " + g.transform.position);
                 Engine.Frame();
                 break;
