@@ -274,7 +274,7 @@ namespace UnityEngine
         }
 
         /// <summary>The object whose enabled 2D collider holds the world point, nearest the camera.</summary>
-        public static GameObject Pick(Vector2 point) =>
+        static GameObject Pick(Vector2 point) =>
             components.OfType<Collider2D>().Where(c => Live(c) && c.Overlaps(point, 0))
                 .OrderBy(c => c.transform.position.z).Select(c => c.gameObject).FirstOrDefault();
 
