@@ -44,14 +44,16 @@ public class MenuTests
         Assert.Contains("sound Click", log);
         Assert.True(Pos("Play").y < -0.5f);
         Assert.True(Alpha("NightSky") > 0.2f);
-        More(Wait(1));
+        log += More(Wait(1));
         float night = Alpha("NightSky");
-        More(Wait(1.5f));
+        log += More(Wait(1.5f));
         Assert.True(Alpha("NightSky") < night);
         Assert.True(Active("Block"));
-        More(Wait(0.5f));
+        log += More(Wait(0.5f));
         Assert.True(Active("Shtorka") && Alpha("Shtorka") > 0);
-        Assert.Contains("scene 1_Reception", More(Wait(1)));
+        log += More(Wait(1));
+        Assert.Contains("scene 1_Reception", log);
+        Assert.DoesNotContain("error:", log);
     }
 
     [Theory]

@@ -104,7 +104,9 @@ public class MoreTreatmentTests
             Run("1_Reception", Wait(0.1f));
             ReceptionSceneController.instance.ClickOnToy(toy);
             var scene = More(Wait(1), new[] { "click Heal" }, Wait(1.1f)).Split('\n').Last(l => l.StartsWith("scene ")).Substring(6);
-            Assert.Contains("sound ResultOpen", More(Play.Heal[scene]));
+            var log = More(Play.Heal[scene]);
+            Assert.Contains("sound ResultOpen", log);
+            Assert.DoesNotContain("error:", log);
             Assert.Equal(ReceptionSceneController.Infos[(int)toy].Id, Get<TextMesh>("ResultId").text);
             Assert.EndsWith("scene 1_Reception", More(Result).Trim().Split('\n').Last(l => l.StartsWith("scene ")));
         }
