@@ -302,7 +302,7 @@ public static partial class Scenes
     }
 
     // Two rooms (the controller's Scenes) and a curtain step that switches from the first to the second.
-    static void Rooms(GameController game, float alpha)
+    static void Rooms(GameController game)
     {
         var first = Sprite("Room1", 0, 0, 0.4f, null).gameObject;
         var second = Sprite("Room2", 0, 0, 0.4f, null).gameObject;
@@ -311,7 +311,7 @@ public static partial class Scenes
         game.Scenes.Add(second);
         var curtain = Step<ShtorkaGameStep>(game, "Curtain", None);
         curtain.Object.transform.position = new Vector3(0, 0, -9);
-        curtain.SpriteRenderer = Sprite(curtain.Object, alpha, 0);
+        curtain.SpriteRenderer = Sprite(curtain.Object, 0, 0);
         curtain.NextScene = 2;
         curtain.ObjectsToDeactivate.Add(Sprite("ToyInRoom1", 0, 0, 0.3f, null).gameObject);
         curtain.ObjectsToActivate.Add(Obj("ToyInRoom2", 0, 0, 0.3f, null, false));
@@ -322,7 +322,7 @@ public static partial class Scenes
         var game = Treatment<GameController>();
         game.m_dolle = true;
         Cut(game, "Cut", 500);
-        Rooms(game, 0);
+        Rooms(game);
         Ointment(game);
     }
 
@@ -331,7 +331,7 @@ public static partial class Scenes
         var game = Treatment<GameController>();
         game.m_duck = true;
         Cut(game, "Cut", 100);
-        Rooms(game, 0);
+        Rooms(game);
         Door(game);
         Clamp(game);
         Ointment(game);

@@ -197,7 +197,7 @@ namespace UnityEngine
 
         public static void LoadScene(string name)
         {
-            foreach (var g in objects.Where(g => !g.transform.root.gameObject.keep).ToList()) Kill(g);
+            foreach (var g in objects.Where(g => g.transform.parent is null && !g.keep).ToList()) Kill(g);
             DG.Tweening.DOTween.KillDead();
             Debug.Log("scene " + name);
             if (!Scenes.TryGetValue(name, out var build)) return;
@@ -211,7 +211,7 @@ namespace UnityEngine
         /// <summary>Destroys everything, the kept objects too, so that the next scene starts a fresh world.</summary>
         public static void Reset()
         {
-            foreach (var g in objects.ToList()) Kill(g);
+            foreach (var g in objects.Where(g => g.transform.parent is null).ToList()) Kill(g);
             DG.Tweening.DOTween.KillDead();
             coroutines.Clear();
             invokes.Clear();
