@@ -17,21 +17,25 @@ public static partial class Scenes
             Camera();
             Obj("Sequences").AddComponent<Sequences>().target = Obj("target").transform;
         };
-        Engine.Scenes["test_recycleInstances"] = () => Obj("Demo").AddComponent<test_recycleInstances>().prefab = PoolDemo<basic_object>();
-        Engine.Scenes["test_smartDespawnCull"] = () => Obj("Demo").AddComponent<test_smartDespawnCull>().prefab = PoolDemo<ObjBehaviour>();
+        Engine.Scenes["test_recycleInstances"] = () =>
+        {
+            var prefab = PooledCube<basic_object>();
+            prefab.gameObject.AddComponent<Rigidbody>();
+            var boundary = Obj("DestroyerBoundary", 0, -6);
+            var trigger = boundary.AddComponent<BoxCollider>();
+            trigger.isTrigger = true;
+            trigger.size = new Vector3(40, 1, 40);
+            boundary.AddComponent<DestroyerBoundary>();
+            Obj("Demo").AddComponent<test_recycleInstances>().prefab = prefab;
+        };
+        Engine.Scenes["test_smartDespawnCull"] = () => Obj("Demo").AddComponent<test_smartDespawnCull>().prefab = PooledCube<ObjBehaviour>();
     }
 
-    // A pooled prefab with a Rigidbody and a box collider, and a DestroyerBoundary trigger below.
-    static Transform PoolDemo<T>() where T : Component, new()
+    // A pooled prefab with a box collider and the demo's own script on it.
+    static Transform PooledCube<T>() where T : Component, new()
     {
         Camera();
-        var boundary = Obj("DestroyerBoundary", 0, -6);
-        var trigger = boundary.AddComponent<BoxCollider>();
-        trigger.isTrigger = true;
-        trigger.size = new Vector3(40, 1, 40);
-        boundary.AddComponent<DestroyerBoundary>();
         var prefab = Engine.Asset(Obj("PooledCube"));
-        prefab.AddComponent<Rigidbody>();
         prefab.AddComponent<BoxCollider>();
         prefab.AddComponent<T>();
         return prefab.transform;

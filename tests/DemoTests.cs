@@ -60,16 +60,27 @@ public class DemoTests
     }
 
     [Fact]
-    public void SmartDespawn_OneEveryPointEightSeconds_BackToThePoolWithinThreeSecondsAndReused_GuiSpawnsTwenty()
+    public void SmartDespawn_OneEveryPointEightSeconds_EachStaysThreeSecondsThenBackToThePoolAndReused_GuiSpawnsTwenty()
     {
-        Run("test_smartDespawnCull", Wait(0.9f));
-        Assert.Equal(2, Instances().Count(g => g.activeSelf));
-        More(Wait(6.4f));
-        Assert.InRange(Instances().Length, 2, 3);
+        Run("test_smartDespawnCull", Wait(0.1f));
+        var first = Instances().Single();
+        var at = first.transform.position;
+        More(Wait(2.8f));
+        Assert.True(first.activeSelf);
+        Assert.Equal(at, first.transform.position);
+        Assert.Equal(4, Instances().Count(g => g.activeSelf));
+        More(Wait(0.2f));
+        Assert.False(first.activeSelf);
+        More(Wait(0.2f));
+        Assert.True(first.activeSelf);
+        Assert.Equal(4, Instances().Length);
+        var before = Instances().Where(g => g.activeSelf).ToArray();
         More(new[] { "gui Spawn 20 Prefabs" });
-        var twenty = Instances().Where(g => g.activeSelf).ToArray();
-        Assert.True(twenty.Length >= 20);
-        More(Wait(3.05f));
+        var twenty = Instances().Where(g => g.activeSelf).Except(before).ToArray();
+        Assert.Equal(20, twenty.Length);
+        More(Wait(2.9f));
+        Assert.All(twenty, g => Assert.True(g.activeSelf));
+        More(Wait(0.15f));
         Assert.All(twenty, g => Assert.False(g.activeSelf));
     }
 }
