@@ -126,15 +126,20 @@ public class TreatmentTests
     }
 
     [Fact]
-    public void Clamp_TurnsGearAndScrews_TheMechanismPlays()
+    public void Clamp_TurnsGearAndScrews_TheMechanismPlays_TheOilSoundFadesOut()
     {
-        Assert.Contains("sound Clamp Shake", Run("Girafe", Wait(0.1f)));
+        var log = Run("Girafe", Wait(0.1f));
+        Assert.Contains("sound Clamp Shake", log);
+        Assert.Contains("sound Oil", log);
         Assert.Equal("mechanism", Get<Animation>("Mechanism").playing);
         Assert.Contains("sound Screw", More(Wait(1.1f), new[] { "click Clamp" }, Wait(0.5f)));
         Assert.NotEqual(0, Obj("Gear").transform.eulerAngles.z, 1);
         Assert.InRange(Obj("Screw1").transform.localPosition.x, -0.09f, 0.04f);
         More(Wait(1));
         Assert.True(Active("BurnArea"));
+        Assert.True(Get<AudioSource>("Oil").isPlaying);
+        More(Wait(0.6f));
+        Assert.False(Get<AudioSource>("Oil").isPlaying);
     }
 
     [Fact]

@@ -45,6 +45,12 @@ namespace UnityEngine
         }
 
         public void Stop() => isPlaying = false;
+
+        // As in Unity, a source with a clip and playOnAwake starts when it becomes active.
+        void OnEnable()
+        {
+            if (playOnAwake && clip) Play();
+        }
     }
 
     public struct AnimatorStateInfo
