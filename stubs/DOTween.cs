@@ -16,10 +16,10 @@ namespace DG.Tweening
 {
     using DG.Tweening.Core;
 
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad, InBack, OutBack, InOutBounce }
+    public enum Ease { Linear, OutQuad, InBack, OutBack, InOutBounce }
     public enum LoopType { Restart, Yoyo }
     public enum RotateMode { Fast, WorldAxisAdd }
-    public enum LogBehaviour { Default, Verbose, ErrorsOnly }
+    public enum LogBehaviour { ErrorsOnly }
     public delegate void TweenCallback();
 
     public abstract class Tween
@@ -76,8 +76,6 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
                 case Ease.InBack: return t * t * ((s + 1) * t - s);
                 case Ease.OutBack: return (t - 1) * (t - 1) * ((s + 1) * (t - 1) + s) + 1;
                 case Ease.InOutBounce: return t < 0.5f ? (1 - OutBounce(1 - 2 * t)) / 2 : (1 + OutBounce(2 * t - 1)) / 2;

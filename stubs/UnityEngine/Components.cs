@@ -91,14 +91,13 @@ namespace UnityEngine
             return true;
         }
 
-        public bool isPlaying => _playing && Time.time < _end;
-        public string playing => isPlaying ? _playing.name : null;
+        public string playing => _playing && Time.time < _end ? _playing.name : null;
     }
 
     public class ParticleSystem : Component
     {
         public bool emitting = true;
-        public float rateOverTime = 10;
+        internal float rateOverTime = 10;
         public EmissionModule emission => new EmissionModule(this);
 
         public struct EmissionModule
@@ -112,11 +111,11 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float orthographicSize = 1;
         public int pixelWidth = 1920, pixelHeight = 1080;
         public static Camera main => Engine.MainCamera();
 
-        float PixelsPerUnit => pixelHeight / (2 * orthographicSize);
+        // Orthographic size 1: the camera shows y from -1 to 1.
+        float PixelsPerUnit => pixelHeight / 2f;
 
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
@@ -133,8 +132,7 @@ namespace UnityEngine
 
     public abstract class Collider2D : Behaviour
     {
-        public Vector2 offset;
-        public Vector3 center => transform.TransformPoint(offset);
+        public Vector3 center => transform.position;
         internal abstract bool Overlaps(Vector2 point, float radius);
     }
 
@@ -170,11 +168,11 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center, size = Vector3.one;
+        public Vector3 size = Vector3.one;
 
         internal bool Overlaps(BoxCollider other)
         {
-            Vector3 a = transform.TransformPoint(center), b = other.transform.TransformPoint(other.center);
+            Vector3 a = transform.position, b = other.transform.position;
             Vector3 ha = Vector3.Scale(size, transform.lossyScale) / 2, hb = Vector3.Scale(other.size, other.transform.lossyScale) / 2;
             return Math.Abs(a.x - b.x) <= Math.Abs(ha.x) + Math.Abs(hb.x) && Math.Abs(a.y - b.y) <= Math.Abs(ha.y) + Math.Abs(hb.y)
                 && Math.Abs(a.z - b.z) <= Math.Abs(ha.z) + Math.Abs(hb.z);
@@ -184,6 +182,5 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public bool useGravity = true;
     }
 }

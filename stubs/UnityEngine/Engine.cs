@@ -1,6 +1,7 @@
-// Stand-in for the Unity player loop and the static engine API (input, time, screen, 2D overlap,
-// layers, resources, player prefs, scene loading, log, GUI buttons, events). The host drives it:
-// it registers the scenes, loads one, sets the mouse and runs fixed frames of 1/60 s.
+// Stand-in for the Unity player loop and the static engine API (input, time, screen and
+// SleepTimeout, 2D overlap, layers, resources, player prefs, scene loading, log, GUI buttons,
+// Gizmos, UnityEvent and UI.Button's click event). The host drives it: it registers the scenes,
+// loads one, sets the mouse and runs fixed frames of 1/60 s.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -106,7 +107,7 @@ namespace UnityEngine
             catch (TargetInvocationException e) { LogException(e.InnerException); return null; }
         }
 
-        public static void LogException(Exception e) =>
+        internal static void LogException(Exception e) =>
             Debug.LogError(e.GetType().Name + ": " + e.Message + (Environment.GetEnvironmentVariable("ENGINE_TRACE") != null ? "\n" + e.StackTrace : ""));
 
         static void Wake(Component c)
@@ -311,7 +312,7 @@ namespace UnityEngine
         {
             foreach (var body in components.OfType<Rigidbody>().Where(Live).ToList())
             {
-                if (body.useGravity) body.velocity += new Vector3(0, -9.81f, 0) * Time.deltaTime;
+                body.velocity += new Vector3(0, -9.81f, 0) * Time.deltaTime;
                 body.transform.position += body.velocity * Time.deltaTime;
             }
             var boxes = components.OfType<BoxCollider>().Where(c => Live(c) && c.enabled).ToList();
@@ -330,7 +331,7 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime => 1 / 60f;
-        public static int frameCount { get; internal set; }
+        internal static int frameCount { get; set; }
     }
 
     public static class Input
@@ -438,7 +439,6 @@ namespace UnityEngine.SceneManagement
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
     public class UnityEvent
@@ -448,12 +448,11 @@ namespace UnityEngine.Events
         public void Invoke() { foreach (var c in _calls.ToList()) c(); }
     }
 
+    // No script, scene or test adds a listener to it, so Invoke has none to call.
     [Serializable]
     public class UnityEvent<T0>
     {
-        readonly List<UnityAction<T0>> _calls = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) => _calls.Add(call);
-        public void Invoke(T0 arg0) { foreach (var c in _calls.ToList()) c(arg0); }
+        public void Invoke(T0 arg0) { }
     }
 }
 

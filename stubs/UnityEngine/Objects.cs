@@ -1,5 +1,8 @@
 // Stand-in for Unity's object model: Object, GameObject, Component, Transform, Behaviour and
-// MonoBehaviour, with the messages, coroutines and Invoke calls that the scripts rely on.
+// MonoBehaviour, with the messages, coroutines (WaitForSeconds) and Invoke calls that the scripts
+// rely on; the inspector attributes (SerializeField, HideInInspector, Space, Header, ContextMenu,
+// FormerlySerializedAs), and the namespaces UnityEngine.Rendering and UnityEngine.Assertions, empty
+// placeholders for the scripts' using lines.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -75,7 +78,7 @@ namespace UnityEngine
         public GameObject gameObject => _gameObject;
         public Transform transform => _gameObject.transform;
         public override string name { get { return _gameObject.name; } set { _gameObject.name = value; } }
-        public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
+        public string tag => _gameObject.tag;
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
         public T[] GetComponentsInChildren<T>() => _gameObject.GetComponentsInChildren<T>();
     }
@@ -135,8 +138,7 @@ namespace UnityEngine
         public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
         public Vector3 localEulerAngles => _localRotation.eulerAngles;
         public Vector3 eulerAngles => rotation.eulerAngles;
-        public Transform root => _parent is null ? this : _parent.root;
-        public int childCount => children.Count;
+        internal Transform root => _parent is null ? this : _parent.root;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
