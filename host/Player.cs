@@ -41,8 +41,7 @@ public static class Player
             case "click":
                 var target = Find(arg, true);
                 if (target == null) return;
-                var collider = target.GetComponent<Collider2D>();
-                Mouse(collider != null ? collider.center : target.transform.position, true);
+                Mouse(target.transform.position, true);
                 Mouse(Engine.MousePosition, false, false);
                 break;
             case "down": Mouse(Point(arg), true); break;

@@ -132,7 +132,6 @@ namespace UnityEngine
 
     public abstract class Collider2D : Behaviour
     {
-        public Vector3 center => transform.position;
         internal abstract bool Overlaps(Vector2 point, float radius);
     }
 
@@ -143,7 +142,7 @@ namespace UnityEngine
         internal override bool Overlaps(Vector2 point, float radius)
         {
             var s = transform.lossyScale;
-            Vector2 c = center;
+            Vector2 c = transform.position;
             float hx = Math.Abs(size.x * s.x) / 2, hy = Math.Abs(size.y * s.y) / 2;
             var nearest = new Vector2(Mathf.Clamp(point.x, c.x - hx, c.x + hx), Mathf.Clamp(point.y, c.y - hy, c.y + hy));
             return Vector2.Distance(nearest, point) <= radius;
@@ -157,7 +156,7 @@ namespace UnityEngine
         internal override bool Overlaps(Vector2 point, float r)
         {
             var s = transform.lossyScale;
-            return Vector2.Distance(center, point) <= radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)) + r;
+            return Vector2.Distance(transform.position, point) <= radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)) + r;
         }
     }
 
