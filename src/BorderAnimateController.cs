@@ -50,6 +50,8 @@ public class BorderAnimateController : MonoBehaviour
     public void InitPoints()
     {
         c_instrument = GetComponent<InstrumentButton>();
+        // Moves of a scene left mid-move never complete, so each scene's buttons count anew.
+        _animatingButtons = 0;
         
        _pointA = _transform.position;
        _pointB = _pointA + OffSet;
@@ -122,7 +124,7 @@ public class BorderAnimateController : MonoBehaviour
         
         if (GameController.instance != null)
         {
-           GameController.instance.Blocker.SetActive(false); 
+           GameController.instance.Blocker.SetActive(true); 
         }
         
       
@@ -143,9 +145,8 @@ public class BorderAnimateController : MonoBehaviour
         yield return new WaitForSeconds(WaitTime);
         _transform.DOMove(To, AnimateTime).SetEase(Ease.Linear).OnComplete(OnComplete);
 
-        // Only x is compared, so the idle timer starts for any target sharing _pointA's x, which
-        // means moves back on screen.
-        if (To.x == _pointA.x)
+        // The idle timer starts only for moves back on screen.
+        if (To == _pointA)
         {
             f_StartWait();
         }
@@ -190,7 +191,8 @@ public class BorderAnimateController : MonoBehaviour
     /// </summary>
     private void OnComplete()
     {
-        if (_animatingButtons > 0)
+        // Only outgoing moves (from PointA) were counted.
+        if (_state == BorderAnimatinoState.PointA && _animatingButtons > 0)
         {
             _animatingButtons--;
             if (_animatingButtons == 0 && GameController.instance != null)

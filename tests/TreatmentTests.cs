@@ -16,10 +16,24 @@ public class TreatmentTests
         Assert.Equal(OnScreen, Pos("Scissors").x, 2);
         Assert.Contains("sound Wrong Instrument", More(new[] { "click Stapler" }));
         Assert.Equal("kachanieKnopki", Get<Animation>("Scissors").playing);
-        var log = More(Wait(0.8f), new[] { "click Scissors" }, Wait(0.8f));
+        var log = More(Wait(0.8f), new[] { "click Scissors" }, Wait(0.3f));
+        Assert.True(Active("Blocker"));
+        log += More(Wait(0.5f));
         Assert.Contains("sound Right Instrument", log);
         Assert.Equal("bttn_yellow", Get<SpriteRenderer>("Scissors").sprite.name);
         Assert.Equal(OnScreen, Pos("Scissors").x, 2);
+        Assert.Equal(OffScreen, Pos("Stapler").x, 2);
+        Assert.False(Active("Blocker"));
+    }
+
+    [Fact]
+    public void Instruments_PickedWhileOthersSlideIn_TheBlockerWaitsForTheOnesSlidingOut()
+    {
+        Run("Robot_1", Door, Select("Stapler"), new[] { "click Wound", "click Wound", "click Wound", "click Ointment" }, Wait(0.5f));
+        Assert.Equal(OnScreen, Pos("Scissors").x, 2);
+        Assert.NotEqual(OffScreen, Pos("Stapler").x, 2);
+        Assert.True(Active("Blocker"));
+        More(Wait(0.2f));
         Assert.Equal(OffScreen, Pos("Stapler").x, 2);
         Assert.False(Active("Blocker"));
     }
@@ -120,9 +134,12 @@ public class TreatmentTests
     }
 
     [Fact]
-    public void Home_LoadsTheReception()
+    public void Home_LoadsTheReception_LeftMidSlideTheNextSceneStillLiftsItsBlocker()
     {
         Assert.Contains("scene 1_Reception", Run("Bear", Wait(1.2f), new[] { "click Home" }));
+        Run("Bear", Door, Wait(1.2f), new[] { "click Scissors", "click Home" });
+        Run("Bear", Door, Select("Scissors"));
+        Assert.False(Active("Blocker"));
     }
 
     [Fact]
