@@ -67,6 +67,7 @@ public class HandlerSwipe : HandlerBase
 
     protected virtual void OnMouseUp()
     {
+        _lastPos = Vector2.zero;
         OnSwipeEnd();
     }
 

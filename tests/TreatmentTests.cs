@@ -167,6 +167,8 @@ public class TreatmentTests
         float alpha = Alpha("Ojog");
         Assert.InRange(alpha, 0.3f, 0.6f);
         Assert.True(Active("Fire"));
+        More(new[] { "down -0.2 0.2", "up" });
+        Assert.Equal(alpha, Alpha("Ojog"), 3);
         More(Rub(-0.2f, 0.2f, 0.2f, 2));
         Assert.True(Alpha("Ojog") > alpha);
         More(Rub(-0.2f, 0.2f, 0.2f, 5), Wait(0.5f));
