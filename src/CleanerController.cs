@@ -30,7 +30,7 @@ public class CleanerController : MonoBehaviour {
 
 		transform.localPosition = ClosePoint;
 
-		_audioSource = gameObject.AddComponent<AudioSource>();
+		if (_audioSource == null) _audioSource = gameObject.AddComponent<AudioSource>();
 		_audioSource.loop = true;
 		_audioSource.playOnAwake = false;
 		_audioSource.clip = Resources.Load<AudioClip>("Sounds/CleanerLoop");
@@ -72,6 +72,7 @@ public class CleanerController : MonoBehaviour {
 		_offset = mousePosition - transform.position;
 		Effect.SetActive(true);
 		_isActive = true;
+		_audioSource.DOKill(true);
 		_audioSource.Play();
 	}
 
