@@ -38,7 +38,7 @@ public class MainSceneController : MonoBehaviour
         _isGenerateClouds = true;
         Shtorka.gameObject.SetActive(false);
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
-        StartCoroutine(CloudGenerator());
+        StartCoroutine("CloudGenerator");
         StartCoroutine(DoorOpener());
     }
 
@@ -148,7 +148,8 @@ public class MainSceneController : MonoBehaviour
         if (isOn)
         {
             _isGenerateClouds = true;
-            StartCoroutine(CloudGenerator());
+            StopCoroutine("CloudGenerator");
+            StartCoroutine("CloudGenerator");
         }
         else
         {
