@@ -16,12 +16,12 @@ public class CleanerGameStep : GameStep {
 	public void SoreCollected() {
 		soreCounter--;
 		if (soreCounter == 0) {
-			CleanerController.Closed += Cancel;
+			CleanerController.Closed += OnCleanerClosed;
 			CleanerController.Close();
 		}
 	}
 
-	void Cancel() {
+	void OnCleanerClosed() {
 		CleanerController.Clear();
 		GameController.instance.NextStep();
 	}

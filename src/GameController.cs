@@ -71,8 +71,8 @@ public class GameController : MonoBehaviour
         Shtorka.color = color;
         Shtorka.gameObject.SetActive(true);
         
-        // Fades from opaque black to transparent over one second, then Action hides the curtain.
-        Shtorka.DOColor(new Color(0,0,0,0), 1).SetEase(Ease.Linear).OnComplete(Action);;
+        // Fades from opaque black to transparent over one second, then HideShtorka hides the curtain.
+        Shtorka.DOColor(new Color(0,0,0,0), 1).SetEase(Ease.Linear).OnComplete(HideShtorka);
         YellowInstrumentButton = Resources.Load<Sprite>("Instruments/bttn_yellow");
         PinkInstrumentButton= Resources.Load<Sprite>("Instruments/bttn_pink");
         
@@ -86,7 +86,7 @@ public class GameController : MonoBehaviour
         SetNeedInstrumet(Steps[_currentStep].NeedInstrument);
     }
 
-    private void Action()
+    private void HideShtorka()
     {
         Shtorka.gameObject.SetActive(false);
     }

@@ -107,7 +107,7 @@ public class InstrumentButton : MonoBehaviour
             }
 
             _iconSpriteRenderer.transform.DOLocalMove(_iconSpriteRenderer.transform.localPosition + 0.1f * Vector3.left, 0.5f).SetEase(Ease.Linear)
-                .OnComplete(Action);
+                .OnComplete(OnIconMoved);
             c_anim.f_DoneWait();
             
             _isActive = true;
@@ -155,7 +155,7 @@ public class InstrumentButton : MonoBehaviour
         _collider.enabled = true;
     }
 
-    private void Action()
+    private void OnIconMoved()
     {
         _bgSpriteRenderer.sprite = GameController.instance.YellowInstrumentButton;
         

@@ -42,19 +42,19 @@ public class PlateGameController : MonoBehaviour
     {
         Check.SetActive(true);
         float duration = 0.5f;
-        Check.transform.DOScale(Vector3.one, duration).SetEase(Ease.InOutBounce).OnComplete(Action2);
+        Check.transform.DOScale(Vector3.one, duration).SetEase(Ease.InOutBounce).OnComplete(StartShtorka);
     }
 
-    private void Action2()
+    private void StartShtorka()
     {
         GameController.instance.Shtorka.color = new Color(0, 0, 0, 0);
         GameController.instance.Shtorka.gameObject.SetActive(true);
 
         float duration = 1f;
-        GameController.instance.Shtorka.DOColor(new Color(0, 0, 0, 1), duration).SetEase(Ease.Linear).OnComplete(Action);
+        GameController.instance.Shtorka.DOColor(new Color(0, 0, 0, 1), duration).SetEase(Ease.Linear).OnComplete(OnCompleteShtorka);
     }
 
-    private void Action()
+    private void OnCompleteShtorka()
     {
         SceneManager.LoadScene("1_Reception");
     }

@@ -50,7 +50,7 @@ public class ReceptionSceneController : MonoBehaviour
         Shtorka.color = new Color(0, 0, 0, 1);
         Shtorka.gameObject.SetActive(true);
         Shtorka.DOColor(new Color(0, 0, 0, 0), 1)
-            .SetEase(Ease.Linear).OnComplete(Action);
+            .SetEase(Ease.Linear).OnComplete(HideShtorka);
 
         List<int> animals = new List<int>() { 0, 1, 2, 3, 4, 5 };
         var countAnimalsActive = Random.Range(2, 4);
@@ -116,7 +116,7 @@ public class ReceptionSceneController : MonoBehaviour
         var animalsUsing = GetAnimalsUsing();
         PlayerPrefs.SetString(mk_animalsUsing,animalsUsing[1]+":"+animalsUsing[2]+":"+((int)_toyType));
     }
-    private void Action()
+    private void HideShtorka()
     {
         Shtorka.gameObject.SetActive(false);
     }

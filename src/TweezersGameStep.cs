@@ -12,12 +12,12 @@ public class TweezersGameStep : GameStep
         MusorCount--;
         if (MusorCount == 0)
         {
-            PodnosController.Closed += Cancel;
+            PodnosController.Closed += OnPodnosClosed;
             PodnosController.Close();
         }
     }
 
-    void Cancel()
+    void OnPodnosClosed()
     {
         PodnosController.Clear();
         GameController.instance.NextStep();
