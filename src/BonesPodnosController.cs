@@ -26,14 +26,14 @@ public class BonesPodnosController : MonoBehaviour {
 
 	[ContextMenu("Open")]
 	public void Open(Transform bone = null) {
-		float id = 0.5f;
+		float duration = 0.5f;
 		if (bone != null) {
 			bone.SetParent(transform);
 			bone.localPosition = _offsetBonePos;
 			bone.gameObject.SetActive(true);
-			id = 0.75f;
+			duration = 0.75f;
 		}
-		transform.DOLocalMove(OpenPoint, id).SetEase(Ease.OutBack).OnComplete(OnOpened);
+		transform.DOLocalMove(OpenPoint, duration).SetEase(Ease.OutBack).OnComplete(OnOpened);
 
 		Sound.PlayClip(_clip);
 	}

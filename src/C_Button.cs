@@ -18,14 +18,14 @@ public class C_Button : MonoBehaviour
 
     IEnumerator Click()
     {
-        float _step = 0;
+        float step = 0;
 
-        while ( _step < 1 )
+        while ( step < 1 )
         {
-            _step += Time.deltaTime * 2.33f;
+            step += Time.deltaTime * 2.33f;
 
-            mh_trans.localScale = new Vector3( mac_clickScale.Evaluate( _step ), 
-                                               mac_clickScale.Evaluate( _step ), 1 );
+            mh_trans.localScale = new Vector3( mac_clickScale.Evaluate( step ), 
+                                               mac_clickScale.Evaluate( step ), 1 );
             yield return null;
         }
 

@@ -62,15 +62,14 @@ public class CleanerGameStep : GameStep {
 	}
 
 	void SpawnVata(Transform emitVataPoint, int mult=1) {
-		var tmp = Random.Range(2, 5) * mult;
-		soreCounter += tmp;
+		var count = Random.Range(2, 5) * mult;
+		soreCounter += count;
 
-		for (int i = 0; i < tmp; i++) {
+		for (int i = 0; i < count; i++) {
 			// Spawn vata
-			var tmpVata = GameObject.Instantiate(SoreTemplate);
-			var trns = tmpVata.transform;
-			trns.position = emitVataPoint.position + (Vector3)Random.insideUnitCircle * 0.25f;
-			tmpVata.GetComponent<SpriteRenderer>().sprite = SoreSprites[Random.Range(0, 3)];
+			var vata = GameObject.Instantiate(SoreTemplate);
+			vata.transform.position = emitVataPoint.position + (Vector3)Random.insideUnitCircle * 0.25f;
+			vata.GetComponent<SpriteRenderer>().sprite = SoreSprites[Random.Range(0, 3)];
 		}
 	}
 

@@ -76,9 +76,9 @@ public class GameController : MonoBehaviour
         YellowInstrumentButton = Resources.Load<Sprite>("Instruments/bttn_yellow");
         PinkInstrumentButton= Resources.Load<Sprite>("Instruments/bttn_pink");
         
-        foreach (var VARIABLE in AllInstruments)
+        foreach (var button in AllInstruments)
         {
-            VARIABLE.Init();
+            button.Init();
         }
 
         // Indexes step 0 directly, so Steps must hold at least one entry.
@@ -162,15 +162,15 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	private void f_MuveButton()
 	{
-		foreach (var VARIABLE in AllInstruments)
+		foreach (var button in AllInstruments)
 		{
-			VARIABLE.SetButton();
+			button.SetButton();
 		}
 		if (CurrentStep != null && !(CurrentStep is ShtorkaGameStep) && CurrentStep.RestoreAllInstruments)
 		{
-			foreach (var VARIABLE in AllInstruments)
+			foreach (var button in AllInstruments)
 			{
-				VARIABLE.GetComponent<BorderAnimateController>().AnimateToScreen();
+				button.GetComponent<BorderAnimateController>().AnimateToScreen();
 			}
 		}
 		

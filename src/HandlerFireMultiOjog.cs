@@ -102,10 +102,10 @@ public class HandlerFireMultiOjog : HandlerSwipe
 
     private void FireParticlesState(bool isOn)
     {
-        ParticleSystem[] partikles = FireParticles.GetComponentsInChildren<ParticleSystem>();
-        for (int i = 0; i < partikles.Length; i++)
+        ParticleSystem[] particleSystems = FireParticles.GetComponentsInChildren<ParticleSystem>();
+        for (int i = 0; i < particleSystems.Length; i++)
         {
-            var emission = partikles[i].emission;
+            var emission = particleSystems[i].emission;
             emission.enabled = isOn;
         }
     }

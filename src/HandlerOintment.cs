@@ -50,10 +50,10 @@ public class HandlerOintment : HandlerSwipe
         {
             for (int i = 0; i < SpritesList.Count; i++)
             {
-                var seq = SpritesList[i].DOColor(Color.clear, 0.5f);
+                var fade = SpritesList[i].DOColor(Color.clear, 0.5f);
                 if (i == 0)
                 {
-                    seq.OnComplete(() =>
+                    fade.OnComplete(() =>
                     {
                         isComplete = true;
                         GameController.instance.CurrentStep.CheckIfComplete();

@@ -23,14 +23,14 @@ public class HandlerStapler : HandlerSwipe
     private int _curScoba;
 
 
-    private float _t;
+    private float _pressTime;
     private float _nextScobaTime;
 
     private float _scobaLeft;
 
     protected override void OnMouseDown()
     {
-        _t = Time.time;
+        _pressTime = Time.time;
         _nextScobaTime = Time.time + 1f;
         _scobaLeft = 0;
     }
@@ -41,14 +41,14 @@ public class HandlerStapler : HandlerSwipe
 
     protected override void OnMouseUp()
     {
-        if (Time.time - _t < 0.5f) PlaceScob();
+        if (Time.time - _pressTime < 0.5f) PlaceScob();
         _nextScobaTime = 0;
         _scobaLeft = 0;
     }
 
     private void OnMouseExit()
     {
-        _t = 0;
+        _pressTime = 0;
         _scobaLeft = _nextScobaTime - Time.time;
         _nextScobaTime = 0;
     }
@@ -86,7 +86,7 @@ public class HandlerStapler : HandlerSwipe
 
     private void Update()
     {
-        if (Time.time - _t < 0.5f) return;
+        if (Time.time - _pressTime < 0.5f) return;
         if (Time.time > _nextScobaTime && _nextScobaTime > 0.0f)
         {
             PlaceScob();

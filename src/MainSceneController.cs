@@ -24,7 +24,7 @@ public class MainSceneController : MonoBehaviour
     public ScreeUIController ScreeUiController;
     public GameObject BlockGameObject;
 
-    private List<Transform> _cloudsList = new List<Transform>();
+    private List<Transform> _activeClouds = new List<Transform>();
     private bool _isDay = true;
     private bool _isGenerateClouds;
 
@@ -77,34 +77,34 @@ public class MainSceneController : MonoBehaviour
             new Vector3(LeftCloudPoint.position.x, UnityEngine.Random.Range(0.2f, 1.3f), LeftCloudPoint.position.z),
             RightCloudPoint.position, UnityEngine.Random.Range(0.01f, 0.03f));
 
-        _cloudsList.Add(cloud);
+        _activeClouds.Add(cloud);
     }
 
     public void AddCloud(Transform cloud)
     {
-        _cloudsList.Add(cloud);
+        _activeClouds.Add(cloud);
     }
 
     public void RemoveCloud(Transform cloud)
     {
-        _cloudsList.Remove(cloud);
+        _activeClouds.Remove(cloud);
         EZ_PoolManager.Despawn(cloud);
     }
 
     public void RemovePreStartCloud(Transform cloud)
     {
-        _cloudsList.Remove(cloud);
+        _activeClouds.Remove(cloud);
         Destroy(cloud.gameObject);
     }
 
     public void ClearClouds()
     {
-        foreach (var cloud in _cloudsList)
+        foreach (var cloud in _activeClouds)
         {
             EZ_PoolManager.Despawn(cloud);
         }
 
-        _cloudsList = new List<Transform>();
+        _activeClouds = new List<Transform>();
     }
 
     public void SetTime()
@@ -154,7 +154,7 @@ public class MainSceneController : MonoBehaviour
         else
         {
             _isGenerateClouds = false;
-            foreach (var cloud in _cloudsList)
+            foreach (var cloud in _activeClouds)
                 cloud.GetComponent<SpriteRenderer>().DOColor(new Color(1, 1, 1, 0), CloudAlphaTime);
         }
     }

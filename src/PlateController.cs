@@ -173,24 +173,24 @@ public class PlateController : MonoBehaviour
 
     IEnumerator IEActivPreloader()
     {
-        float _step = 0.0f;
+        float step = 0.0f;
 
-        while (_step < 0.5f)
+        while (step < 0.5f)
         {
-            _step += 1.0f * Time.deltaTime;
-            ms_preloader.color = new Color (0, 0, 0, _step);
+            step += 1.0f * Time.deltaTime;
+            ms_preloader.color = new Color (0, 0, 0, step);
             yield return null;
         }
     }
 
     IEnumerator IEDiactivPreloader()
     {
-        float _step = ms_preloader.color.a;
+        float step = ms_preloader.color.a;
 
-        while (_step>0.0f)
+        while (step>0.0f)
         {
-            _step -= 1.0f * Time.deltaTime;
-            ms_preloader.color = new Color (0, 0, 0, _step);
+            step -= 1.0f * Time.deltaTime;
+            ms_preloader.color = new Color (0, 0, 0, step);
             yield return null;
         }
 

@@ -68,13 +68,13 @@ public class ReceptionSceneController : MonoBehaviour
 
     private void PlaceToy(int chair,ToyType toyType)
     {
-        var g = Instantiate(Resources.Load<GameObject>("ReceptionToys/"+toyType));
-        g.transform.position = ChairPoints[chair].position;
-        g.transform.SetParent(ChairPoints[chair]);
-        g.transform.localPosition=new Vector3(g.transform.localPosition.x, g.transform.localPosition.y, -0.1f);
+        var toy = Instantiate(Resources.Load<GameObject>("ReceptionToys/"+toyType));
+        toy.transform.position = ChairPoints[chair].position;
+        toy.transform.SetParent(ChairPoints[chair]);
+        toy.transform.localPosition=new Vector3(toy.transform.localPosition.x, toy.transform.localPosition.y, -0.1f);
     }
 
-    private List<int> GetAnimalsActive(int _countAnimalsActive)
+    private List<int> GetAnimalsActive(int countAnimalsActive)
     {
         List<int> animalsActive = new List<int>() { 0, 1, 2, 3, 4, 5, 6, 7, 8 };
 
@@ -97,7 +97,7 @@ public class ReceptionSceneController : MonoBehaviour
             if(i!=int.Parse(animalsUsing[0]) && i!=int.Parse(animalsUsing[1]) && i!=int.Parse(animalsUsing[2]))
                 animalsActive.Add(i);
         }
-        while (animalsActive.Count > _countAnimalsActive)
+        while (animalsActive.Count > countAnimalsActive)
         {
             int i = Random.Range(0, animalsActive.Count);
             animalsActive.RemoveAt(i);
@@ -111,10 +111,10 @@ public class ReceptionSceneController : MonoBehaviour
         return PlayerPrefs.GetString(mk_animalsUsing).Split(':');
     }
     
-    public void UpdateAnimals(ToyType _toyType)
+    public void UpdateAnimals(ToyType toyType)
     {
         var animalsUsing = GetAnimalsUsing();
-        PlayerPrefs.SetString(mk_animalsUsing,animalsUsing[1]+":"+animalsUsing[2]+":"+((int)_toyType));
+        PlayerPrefs.SetString(mk_animalsUsing,animalsUsing[1]+":"+animalsUsing[2]+":"+((int)toyType));
     }
     private void HideShtorka()
     {

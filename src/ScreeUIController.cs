@@ -22,23 +22,23 @@ public class ScreeUIController : MonoBehaviour
         AnchorLists=new List<Anchor>(GetComponentsInChildren<Anchor>());
         UiElements=new List<UIElement>();
         UiToolbarElements=new List<UIElement>();
-        foreach (var v in AnchorLists)
+        foreach (var anchor in AnchorLists)
         {
-            v.SetAnchor();
+            anchor.SetAnchor();
         }
-        foreach (var v in AnchorLists)
+        foreach (var anchor in AnchorLists)
         {
-            var c = v.GetComponentsInChildren<UIElement>();
-            UiElements.AddRange(c);
-            foreach (var x in c)
+            var elements = anchor.GetComponentsInChildren<UIElement>();
+            UiElements.AddRange(elements);
+            foreach (var element in elements)
             {
-                if(x.GetComponent<InstrumentButton>() != null)
-                    UiToolbarElements.Add(x);
+                if(element.GetComponent<InstrumentButton>() != null)
+                    UiToolbarElements.Add(element);
             }
         }  
-        foreach (var v in UiElements)
+        foreach (var element in UiElements)
         {
-            v.Init();
+            element.Init();
         }
         Animate(UI.Show);
     }
@@ -66,11 +66,11 @@ public class ScreeUIController : MonoBehaviour
             if (onFinish != null)
                 onFinish();
         };
-        foreach (var v in UiElements)
+        foreach (var element in UiElements)
         {
-            if(onlyNonToolbar && v.GetComponent<InstrumentButton>() != null)
+            if(onlyNonToolbar && element.GetComponent<InstrumentButton>() != null)
                 continue;
-            v.AnimateBorder(mode);
+            element.AnimateBorder(mode);
         }   
            
         Block(true);
@@ -80,17 +80,17 @@ public class ScreeUIController : MonoBehaviour
     {
         if (UiToolbarElements.Count == 0)
             return;
-        foreach (var v in UiToolbarElements)
+        foreach (var element in UiToolbarElements)
         {
-            v.AnimateBorder(mode);
+            element.AnimateBorder(mode);
         }   
     }
 
     public void Block(bool isBlock)
     {
-        foreach (var v in UiElements)
+        foreach (var element in UiElements)
         {
-            v.Collider.enabled = !isBlock;
+            element.Collider.enabled = !isBlock;
         } 
     }
 }

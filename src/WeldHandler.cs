@@ -65,8 +65,8 @@ public class WeldHandler : HandlerSwipe
 
         for (int i = 0; i < particleSystems.Length; i++)
         {
-            var e = particleSystems[i].emission;
-            e.enabled = isOn;
+            var emission = particleSystems[i].emission;
+            emission.enabled = isOn;
         }
     }
     
