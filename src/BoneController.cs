@@ -59,7 +59,7 @@ public class BoneController : MonoBehaviour {
 		}
 
 		var step = (GameController.instance.CurrentStep as BonesGameStep);
-		if (step.IsBoneCloseEnought()) {
+		if (step.IsBoneCloseEnough()) {
 			step.PlaceBone();
 			Sound.PlayClip(Put);
 		}

@@ -28,7 +28,7 @@ public class BonesGameStep : GameStep {
 		GameController.instance.ScreeUiController.AnimateToolbarOnly(ScreeUIController.UI.Hide);
 	}
 
-	public bool IsBoneCloseEnought() {
+	public bool IsBoneCloseEnough() {
 		float distance = Vector2.Distance(BoneParts[_curBone].position, _bonePartTargetPositions[_curBone]);
 		return distance < 0.25f;
 	}

@@ -83,7 +83,7 @@ public class GameController : MonoBehaviour
 
         // Indexes step 0 directly, so Steps must hold at least one entry.
         Steps[_currentStep].Begin();
-        SetNeedInstrumet(Steps[_currentStep].NeedInstrument);
+        SetNeedInstrument(Steps[_currentStep].NeedInstrument);
     }
 
     private void HideShtorka()
@@ -99,11 +99,11 @@ public class GameController : MonoBehaviour
         if (_currentStep < Steps.Count)
         {
             Steps[_currentStep].Begin();
-            SetNeedInstrumet(Steps[_currentStep].NeedInstrument);
+            SetNeedInstrument(Steps[_currentStep].NeedInstrument);
         }
         else
         {
-            SetNeedInstrumet(Instrument.None);
+            SetNeedInstrument(Instrument.None);
             ScreeUiController.Animate(ScreeUIController.UI.Hide);
             PlateGameController.Open();
             Blocker.SetActive(true);
@@ -120,7 +120,7 @@ public class GameController : MonoBehaviour
         }
     }
 
-    private void SetNeedInstrumet(Instrument instrument)
+    private void SetNeedInstrument(Instrument instrument)
     {
         NeedToSelectInstrument = instrument;
         // The Blocker is on whenever an instrument is awaited and off when none is.
@@ -140,19 +140,19 @@ public class GameController : MonoBehaviour
 		{
 			if (_currentStep != 10 && _currentStep != 13 && _currentStep != 16)
 			{
-				f_MuveButton();
+				f_MoveButton();
 			}
 			else if(_currentStep == 10 || _currentStep == 13 || _currentStep == 16){Blocker.SetActive(false);}
 		}
 		// With m_duck set, step indices 2 and 3 skip the button refresh.
 		if(m_duck == true && _currentStep!=3 && _currentStep!=2)
 		{
-			f_MuveButton();
+			f_MoveButton();
 		}
 		
 		if (m_duck == false && m_dolle == false)
 		{
-			f_MuveButton();
+			f_MoveButton();
 		}   
     }
 
@@ -160,7 +160,7 @@ public class GameController : MonoBehaviour
 	/// Refreshes every button, then brings all of them back on screen when the current step asks
 	/// for it, unless that step is a ShtorkaGameStep.
 	/// </summary>
-	private void f_MuveButton()
+	private void f_MoveButton()
 	{
 		foreach (var button in AllInstruments)
 		{

@@ -37,7 +37,7 @@ public class HandlerOtpil : HandlerSwipe
         Sound.PlayClip(_clip);
     }
 
-    private bool _punktirHideen;
+    private bool _punktirHidden;
     private float _scale;
     private Vector3 _touchPos;
     private bool _isOver;
@@ -66,14 +66,14 @@ public class HandlerOtpil : HandlerSwipe
                 _scale = 0.15f;
             }
 
-            if (!_punktirHideen)
+            if (!_punktirHidden)
             {
                 if (Punktir != null)
                 {
                     Punktir.SetActive(false);
                 }
                 
-                _punktirHideen = true;
+                _punktirHidden = true;
             }
         }
     }

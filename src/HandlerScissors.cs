@@ -5,7 +5,7 @@ public class HandlerScissors : HandlerSwipe
     public GameObject Punktir;
     public Transform RazreztTransform;
     public TweenType Tween;
-    private bool _punktirHideen;
+    private bool _punktirHidden;
     private float _scale;
     private Vector3 _touchPos;
     private bool _isOver;
@@ -77,7 +77,7 @@ public class HandlerScissors : HandlerSwipe
                 _scale = 0.15f;
             }
 
-            if (!_punktirHideen)
+            if (!_punktirHidden)
             {
                 if (Punktir != null)
                 {
@@ -97,7 +97,7 @@ public class HandlerScissors : HandlerSwipe
                     }
                 }
 
-                _punktirHideen = true;
+                _punktirHidden = true;
             }
         }
 

@@ -110,7 +110,7 @@ public class TubeController : MonoBehaviour
         if (Vector2.Distance(transform.position, TargetTransform.position) < DistanceThreshold)
         {
             _collider2D.enabled = false;
-            tubesGameStep.PlaceBone(transform);
+            tubesGameStep.PlaceTube(transform);
              Sound.PlayClip(Put);
         }
         else

@@ -20,7 +20,7 @@ public class TubesGameStep : GameStep
 
     }
 
-    public void PlaceBone(Transform tube)
+    public void PlaceTube(Transform tube)
     {
         tube.DOLocalMove(Vector3.zero, 30f).SetSpeedBased(true);
         _tubes++;

@@ -227,7 +227,7 @@ public class TreatmentTests
         Assert.Equal((dolle, duck), (game.m_dolle, game.m_duck));
         typeof(GameController).GetField("_currentStep", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(game, step);
         game.AllInstruments[0]._isActive = true;
-        typeof(GameController).GetMethod("SetNeedInstrumet", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(game, new object[] { Instrument.Stapler });
+        typeof(GameController).GetMethod("SetNeedInstrument", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(game, new object[] { Instrument.Stapler });
         Assert.Equal(blocker, game.Blocker.activeSelf);
         Assert.Equal(refreshed, !game.AllInstruments[0]._isActive);
     }
