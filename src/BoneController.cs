@@ -58,7 +58,7 @@ public class BoneController : MonoBehaviour {
 			Target.transform.DOScale(Vector3.one * 0.9f, 0.5f);
 		}
 
-		var step = (GameController.instance.CurrentStep as BonesGameStep);
+		var step = GameController.instance.CurrentStep as BonesGameStep;
 		if (step.IsBoneCloseEnough()) {
 			step.PlaceBone();
 			Sound.PlayClip(Put);

@@ -67,8 +67,7 @@ public class GameController : MonoBehaviour
     private void Init()
     {
         PlateGameController.Init();
-        var color = new Color(0,0,0,1);
-        Shtorka.color = color;
+        Shtorka.color = new Color(0,0,0,1);
         Shtorka.gameObject.SetActive(true);
         
         // Fades from opaque black to transparent over one second, then HideShtorka hides the curtain.

@@ -87,8 +87,7 @@ public class HandlerFire : HandlerSwipe
             {
                 for (int i = 0; i < Scobes.Count; i++)
                 {
-                    SpriteRenderer s = Scobes[i];
-                    Tweener anim = s.DOColor(new Color(1, 1, 1, 0f), 0.3f);
+                    Tweener anim = Scobes[i].DOColor(new Color(1, 1, 1, 0f), 0.3f);
                     if (i == 0)
                     {
                         anim.OnComplete(() => { GameController.instance.CurrentStep.CheckIfComplete(); });

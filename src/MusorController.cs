@@ -74,7 +74,6 @@ public class MusorController : MonoBehaviour
         _isPodnosOpenTriggered = true;
         if (Direction != null && _alongDirection)
         {
-            float a = Vector2.SignedAngle(Direction.right, (mousePosition + _offset  - _directionStartPoint).normalized);
             transform.position = mousePosition;
             _alongDirection = false;
         }
@@ -145,7 +144,7 @@ public class MusorController : MonoBehaviour
     {
         GameController.instance.PodnosController.Close();
         transform.SetParent(GameController.instance.PodnosController.transform);
-        ((GameController.instance.CurrentStep as TweezersGameStep)).SoreCollected();
+        (GameController.instance.CurrentStep as TweezersGameStep).SoreCollected();
         OnCollected.Invoke();
         Sound.PlayClip(ExplisitCollectSound? ExplisitCollectSound : CollectedSound);
     }

@@ -41,17 +41,14 @@ public class PlateGameController : MonoBehaviour
     public void OnCheck()
     {
         Check.SetActive(true);
-        float duration = 0.5f;
-        Check.transform.DOScale(Vector3.one, duration).SetEase(Ease.InOutBounce).OnComplete(StartShtorka);
+        Check.transform.DOScale(Vector3.one, 0.5f).SetEase(Ease.InOutBounce).OnComplete(StartShtorka);
     }
 
     private void StartShtorka()
     {
         GameController.instance.Shtorka.color = new Color(0, 0, 0, 0);
         GameController.instance.Shtorka.gameObject.SetActive(true);
-
-        float duration = 1f;
-        GameController.instance.Shtorka.DOColor(new Color(0, 0, 0, 1), duration).SetEase(Ease.Linear).OnComplete(OnCompleteShtorka);
+        GameController.instance.Shtorka.DOColor(new Color(0, 0, 0, 1), 1).SetEase(Ease.Linear).OnComplete(OnCompleteShtorka);
     }
 
     private void OnCompleteShtorka()

@@ -16,9 +16,8 @@ public class ShtorkaGameStep :GameStep
         GameController.instance.ScreeUiController.Animate(ScreeUIController.UI.Hide);
         Object.SetActive(true);
         SpriteRenderer.color = new Color(0, 0, 0, 0);
-        float duration = 1f;
 
-        SpriteRenderer.DOColor(new Color(0, 0, 0, 1), duration).SetEase(Ease.Linear).OnComplete(ShtorkaOn);
+        SpriteRenderer.DOColor(new Color(0, 0, 0, 1), 1).SetEase(Ease.Linear).OnComplete(ShtorkaOn);
 
         base.OnStepBegin();
     }
@@ -38,8 +37,7 @@ public class ShtorkaGameStep :GameStep
             ObjectsToActivate[i].SetActive(true);
         }
         
-        float duration = 1f;
-        SpriteRenderer.DOColor(new Color(0, 0, 0, 0), duration).SetEase(Ease.Linear).OnComplete(ShtorkaOff);
+        SpriteRenderer.DOColor(new Color(0, 0, 0, 0), 1).SetEase(Ease.Linear).OnComplete(ShtorkaOff);
     }
 
     private void ShtorkaOff()

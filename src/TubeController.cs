@@ -136,9 +136,8 @@ public class TubeController : MonoBehaviour
     
     void MoveToStartPoint()
     {
-        Vector3 returnTarget = _initPos;
         _collider2D.enabled = false;
-        transform.DOMove(returnTarget, 0.5f).OnComplete(OnMovedEnd)
+        transform.DOMove(_initPos, 0.5f).OnComplete(OnMovedEnd)
             .SetEase(Ease.Linear);
     }
     
