@@ -59,7 +59,7 @@ public class Anchor : MonoBehaviour
                 point = new Vector2(Camera.main.pixelWidth, Camera.main.pixelHeight / 2f);
                 break;
             case AnchorType.LeftDown:
-                point = new Vector2(0, 0);
+                point = Vector2.zero;
                 break;
             case AnchorType.MiddleDown:
                 point = new Vector2(Camera.main.pixelWidth / 2f, 0);

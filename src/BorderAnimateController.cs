@@ -165,7 +165,7 @@ public class BorderAnimateController : MonoBehaviour
     public void f_DoneWait()
     {
         StopCoroutine("IEWait");
-        transform.localRotation = new Quaternion(0, 0, 0, 1);
+        transform.localRotation = Quaternion.identity;
     }
     
     /// <summary>

@@ -67,11 +67,11 @@ public class GameController : MonoBehaviour
     private void Init()
     {
         PlateGameController.Init();
-        Shtorka.color = new Color(0,0,0,1);
+        Shtorka.color = Color.black;
         Shtorka.gameObject.SetActive(true);
         
         // Fades from opaque black to transparent over one second, then HideShtorka hides the curtain.
-        Shtorka.DOColor(new Color(0,0,0,0), 1).SetEase(Ease.Linear).OnComplete(HideShtorka);
+        Shtorka.DOColor(Color.clear, 1).SetEase(Ease.Linear).OnComplete(HideShtorka);
         YellowInstrumentButton = Resources.Load<Sprite>("Instruments/bttn_yellow");
         PinkInstrumentButton= Resources.Load<Sprite>("Instruments/bttn_pink");
         

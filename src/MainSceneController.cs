@@ -115,12 +115,12 @@ public class MainSceneController : MonoBehaviour
             NightSkyRenderer.DOColor(new Color(1, 1, 1, 0), ChangeNightTime);
             SwitchClouds(true);
             foreach (var spr in SpritesList)
-                spr.DOColor(new Color(1, 1, 1, 1), ChangeNightTime);
+                spr.DOColor(Color.white, ChangeNightTime);
             _isDay = true;
         }
         else
         {
-            NightSkyRenderer.DOColor(new Color(1, 1, 1, 1), ChangeNightTime);
+            NightSkyRenderer.DOColor(Color.white, ChangeNightTime);
             SwitchClouds(false);
             foreach (var spr in SpritesList)
                 spr.DOColor(new Color(0.8f, 0.8f, 0.8f, 1), ChangeNightTime);
@@ -178,9 +178,9 @@ public class MainSceneController : MonoBehaviour
 
     public void StartShtorka()
     {
-        Shtorka.color = new Color(0, 0, 0, 0);
+        Shtorka.color = Color.clear;
         Shtorka.gameObject.SetActive(true);
-        Shtorka.DOColor(new Color(0, 0, 0, 1), 1).SetEase(Ease.Linear).OnComplete(OnCompleteShtorka);
+        Shtorka.DOColor(Color.black, 1).SetEase(Ease.Linear).OnComplete(OnCompleteShtorka);
     }
 
     private void OnCompleteShtorka()

@@ -117,9 +117,9 @@ public class PlateController : MonoBehaviour
     
     public void StartShtorka()
     {
-        ReceptionSceneController.instance.Shtorka.color = new Color(0, 0, 0, 0);
+        ReceptionSceneController.instance.Shtorka.color = Color.clear;
         ReceptionSceneController.instance.Shtorka.gameObject.SetActive(true);
-        ReceptionSceneController.instance.Shtorka.DOColor(new Color(0, 0, 0, 1), 1).SetEase(Ease.Linear).OnComplete(OnCompleteShtorka);
+        ReceptionSceneController.instance.Shtorka.DOColor(Color.black, 1).SetEase(Ease.Linear).OnComplete(OnCompleteShtorka);
     }
 
     private void OnCompleteShtorka()

@@ -46,9 +46,9 @@ public class PlateGameController : MonoBehaviour
 
     private void StartShtorka()
     {
-        GameController.instance.Shtorka.color = new Color(0, 0, 0, 0);
+        GameController.instance.Shtorka.color = Color.clear;
         GameController.instance.Shtorka.gameObject.SetActive(true);
-        GameController.instance.Shtorka.DOColor(new Color(0, 0, 0, 1), 1).SetEase(Ease.Linear).OnComplete(OnCompleteShtorka);
+        GameController.instance.Shtorka.DOColor(Color.black, 1).SetEase(Ease.Linear).OnComplete(OnCompleteShtorka);
     }
 
     private void OnCompleteShtorka()

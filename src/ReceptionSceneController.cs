@@ -47,9 +47,9 @@ public class ReceptionSceneController : MonoBehaviour
     private void Init()
     {
         m_activ = false;
-        Shtorka.color = new Color(0, 0, 0, 1);
+        Shtorka.color = Color.black;
         Shtorka.gameObject.SetActive(true);
-        Shtorka.DOColor(new Color(0, 0, 0, 0), 1)
+        Shtorka.DOColor(Color.clear, 1)
             .SetEase(Ease.Linear).OnComplete(HideShtorka);
 
         List<int> animals = new List<int>() { 0, 1, 2, 3, 4, 5 };

@@ -15,9 +15,9 @@ public class ShtorkaGameStep :GameStep
     {
         GameController.instance.ScreeUiController.Animate(ScreeUIController.UI.Hide);
         Object.SetActive(true);
-        SpriteRenderer.color = new Color(0, 0, 0, 0);
+        SpriteRenderer.color = Color.clear;
 
-        SpriteRenderer.DOColor(new Color(0, 0, 0, 1), 1).SetEase(Ease.Linear).OnComplete(ShtorkaOn);
+        SpriteRenderer.DOColor(Color.black, 1).SetEase(Ease.Linear).OnComplete(ShtorkaOn);
 
         base.OnStepBegin();
     }
@@ -37,7 +37,7 @@ public class ShtorkaGameStep :GameStep
             ObjectsToActivate[i].SetActive(true);
         }
         
-        SpriteRenderer.DOColor(new Color(0, 0, 0, 0), 1).SetEase(Ease.Linear).OnComplete(ShtorkaOff);
+        SpriteRenderer.DOColor(Color.clear, 1).SetEase(Ease.Linear).OnComplete(ShtorkaOff);
     }
 
     private void ShtorkaOff()

@@ -39,10 +39,10 @@ public class UIElement : MonoBehaviour {
 
 	public void Block(bool isBlock) {
 		if (isBlock) {
-			_spriteRenderer.color = new Color(0.5f, 0.5f, 0.5f);
+			_spriteRenderer.color = Color.gray;
 		}
 		else {
-			_spriteRenderer.color = new Color(1.0f, 1.0f, 1.0f);
+			_spriteRenderer.color = Color.white;
 		}
 	}
 
