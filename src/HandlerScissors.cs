@@ -11,7 +11,7 @@ public class HandlerScissors : HandlerSwipe
     private bool _isOver;
     private SpriteRenderer _razrezSpriteRenderer;
     public AudioClip ExplisitSound;
-    private AudioClip _scissors;
+    private AudioClip _clip;
     public bool m_smolScissors;
 
     public enum TweenType
@@ -37,7 +37,7 @@ public class HandlerScissors : HandlerSwipe
         {
             _razrezSpriteRenderer = RazreztTransform.GetComponent<SpriteRenderer>();
         }
-        _scissors = ExplisitSound ? ExplisitSound : Resources.Load<AudioClip>("Sounds/Scissors");
+        _clip = ExplisitSound ? ExplisitSound : Resources.Load<AudioClip>("Sounds/Scissors");
 		if (_maxDistance == 500) {
 			m_smolScissors = true;
 		}
@@ -50,7 +50,7 @@ public class HandlerScissors : HandlerSwipe
 
         _touchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         _isOver = true;
-        Sound.PlayClip(_scissors);
+        Sound.PlayClip(_clip);
     }
 
     protected override void OnSwipe(Vector2 delta)
