@@ -8,7 +8,6 @@ public class MusorController : MonoBehaviour
     private Vector3 _offset;
     private Collider2D _collider2D;
     private Vector3 _startPoint;
-    private Vector3 _directionStartPoint;
     private bool _alongDirection;
     public AudioClip TakeSound;
     public AudioClip ExplisitCollectSound;
@@ -30,10 +29,6 @@ public class MusorController : MonoBehaviour
         _collider2D = GetComponent<Collider2D>();
         _collider2D.enabled = true;
         _startPoint = transform.position;
-        if (Direction != null)
-        {
-            _directionStartPoint = Direction.position;
-        }
         CollectedSound = Resources.Load<AudioClip>("Sounds/MusorCollected");
     }
 
